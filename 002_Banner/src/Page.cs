@@ -261,6 +261,13 @@ namespace Banner
                 case Keys.DIGIT7:
                 case Keys.DIGIT8:
                 case Keys.DIGIT9:
+                case Keys.NUMPAD0:
+                case Keys.NUMPAD1:
+                case Keys.NUMPAD3:
+                case Keys.NUMPAD5:
+                case Keys.NUMPAD7:
+                case Keys.NUMPAD9:
+                case Keys.DECIMAL:
                 case Keys.DIVIDE:
                 case Keys.END:
                     break;

@@ -33,7 +33,8 @@ namespace CoverFlow
         private System.Windows.Media.Animation.Storyboard tlBigToRight;
         private bool alreadyWiredUp = false;
         private int iCovers = 0;
-        private Int32 iMaxZIndex = 300;
+        private const Int32 c_TopZIndex = 300;
+        private Int32 iMaxZIndex = c_TopZIndex;
 
         public Page()
         {
@@ -54,6 +55,8 @@ namespace CoverFlow
             this.canMain.MouseLeftButtonDown += new MouseEventHandler(this.canMain_MouseLeftButtonDown);
             tlBigToRight = (System.Windows.Media.Animation.Storyboard)this.FindName("tlBigToRight");
             tlBigToRight.Completed += new EventHandler(tlBigToRight_Completed);
+            loadCovers();
+            resetAll();
         }
 
     
@@ -180,6 +183,7 @@ namespace CoverFlow
             // Everything goes back to the default layout first, so only the hovered cover ends up
             // enlarged. The handlers get attached on the first call.
             resetAll();
+            iMaxZIndex = c_TopZIndex;
 
            
             System.Windows.Media.ScaleTransform oScale;
@@ -228,8 +232,7 @@ namespace CoverFlow
                     oSkew.AngleY = 0;
 
                     // Each cover placed at iMaxZIndex uses up one value, so later covers to the
-                    // right sit lower. iMaxZIndex is never reset, so it keeps falling with every
-                    // hover. With 7 covers it falls by up to 7 per hover.
+                    // right sit lower. Every hover starts again from c_TopZIndex.
                     iMaxZIndex--;
 
                 }

@@ -81,6 +81,7 @@ namespace Loader
 			Media.Play();
 
 			// We want to know when these animations are completed
+			Timer.Completed		+= new EventHandler(storyboardTimer_Completed);
 			AnimNote1.Completed	+= new EventHandler(AnimNote1_Completed);
 			AnimNote2.Completed += new EventHandler(AnimNote2_Completed);
 			AnimNote3.Completed += new EventHandler(AnimNote3_Completed);
@@ -121,8 +122,6 @@ namespace Loader
 
 		void storyboardTimer_Completed(object sender, EventArgs e)
 		{
-			positionSlider.Value++;
-
 			// The flag stops a running note from restarting on every tick. Only its Completed
 			// handler clears it.
 			if(AnimNote1IsPlaying == false)
@@ -174,6 +173,9 @@ namespace Loader
 			// Each completed tick starts the next one, so the timer repeats until TotalReached
 			// stops it.
 			Timer.Begin();
+
+			// Counted after the next tick has begun, so the Stop in TotalReached is the last word.
+			positionSlider.Value++;
 		}
 
 		//

@@ -228,6 +228,13 @@ namespace mediaSearch
 				case Keys.DIGIT7:
 				case Keys.DIGIT8:
 				case Keys.DIGIT9:
+				case Keys.NUMPAD0:
+				case Keys.NUMPAD1:
+				case Keys.NUMPAD3:
+				case Keys.NUMPAD5:
+				case Keys.NUMPAD7:
+				case Keys.NUMPAD9:
+				case Keys.DECIMAL:
 					break;
 				case Keys.F1:
 				case Keys.F2:
@@ -262,10 +269,8 @@ namespace mediaSearch
 					txtSearch.Text += " ";
 					break;
 				default: 
-					// Only keys with no case above reach here, which leaves the letters A-Z,
-					// NUMPAD0, NUMPAD1, NUMPAD3, NUMPAD5, NUMPAD7, NUMPAD9 and DECIMAL. The enum
-					// name is lowercased and appended, so pressing Q adds "q" and NUMPAD3 adds
-					// "numpad3".
+					// Only keys with no case above reach here, which leaves the letters A-Z. The
+					// enum name is lowercased and appended, so pressing Q adds "q".
 					txtSearch.Text += key.ToString().ToLower();
 					break;
 			}

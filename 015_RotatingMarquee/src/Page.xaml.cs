@@ -10,6 +10,12 @@ namespace RotatingMarquee
 {
     public partial class Page : Canvas
     {
+        private TextBlock txtHeadline;
+        private Storyboard sbTxtFadeIn;
+        private Storyboard sbTxtFadeOut;
+        private HtmlTimer LoadTimer;
+        private int iCurrentMessage;
+
         public Page()
         {
             // The first tick shows message 1, replacing whatever headline the markup starts with.

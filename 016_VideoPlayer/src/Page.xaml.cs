@@ -16,6 +16,7 @@ namespace VideoPlayer
 
         private HtmlTimer LoadTimer;
         private Downloader dlPictures;
+        private Downloader dlVideo;
 
         [Scriptable]
         public event EventHandler CB_NavigateTo;
@@ -98,14 +99,12 @@ namespace VideoPlayer
             TextBlock tb = (TextBlock)canPlay.Children[2];
             tb.Text = "loading";
             string file = "assets/videos/sampleVideo.zip";
-            // Reuses the dlPictures field, so dlVideo_Completed must read the clip from this
-            // downloader; a click before the thumbnails finish replaces the field and
-            // dlPictures_Completed then reads from the video bundle, and its catch hides the
-            // resulting failure.
-            dlPictures = new System.Windows.Downloader();
-            dlPictures.Completed += new System.EventHandler(dlVideo_Completed);
-            dlPictures.Open("GET", new System.Uri(file, UriKind.Relative));
-            dlPictures.Send();
+            // The clip has its own downloader, so a click before the thumbnails finish leaves
+            // dlPictures to them.
+            dlVideo = new System.Windows.Downloader();
+            dlVideo.Completed += new System.EventHandler(dlVideo_Completed);
+            dlVideo.Open("GET", new System.Uri(file, UriKind.Relative));
+            dlVideo.Send();
         }
 
 
@@ -147,7 +146,7 @@ namespace VideoPlayer
         {
             try
             {
-                meMovie.SetSource(dlPictures, "sampleVideo.wmv");
+                meMovie.SetSource(dlVideo, "sampleVideo.wmv");
                 // 2 is the text that is to be changed
                 TextBlock tb = (TextBlock)canPlay.Children[2];
                 // Restores the prompt text that the click set to "loading", ready for when the
