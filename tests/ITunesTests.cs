@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests
@@ -43,10 +44,6 @@ namespace Tests
             Process.Start("bash", Path.Combine(Part.Root, "008_iTunes", "serve") + " " + arguments).WaitForExit();
         }
 
-        public string Post(string path, HttpContent content)
-        {
-            return Http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
-        }
     }
 
     public class ITunesTests : IClassFixture<Site>
@@ -59,9 +56,10 @@ namespace Tests
         }
 
         [Fact]
-        public void GetAllSongsAnswersThirtySongsAsJson()
+        public async Task GetAllSongsAnswersThirtySongsAsJson()
         {
-            string json = site.Post("wsITunes.asmx/GetAllSongs", new StringContent("{}", Encoding.UTF8, "application/json"));
+            HttpResponseMessage answer = await site.Http.PostAsync("wsITunes.asmx/GetAllSongs", new StringContent("{}", Encoding.UTF8, "application/json"));
+            string json = await answer.Content.ReadAsStringAsync();
             JsonElement songs = JsonDocument.Parse(json).RootElement.GetProperty("d");
             Assert.Equal(30, songs.GetArrayLength());
             for (int i = 0; i < 30; i++)
@@ -74,9 +72,9 @@ namespace Tests
         [Theory]
         [InlineData("JF000002.aspx")]
         [InlineData("JF000003.aspx")]
-        public void SendUpdatesTheTextBoxByAsyncPostback(string page)
+        public async Task SendUpdatesTheTextBoxByAsyncPostback(string page)
         {
-            string html = site.Http.GetStringAsync(page).Result;
+            string html = await site.Http.GetStringAsync(page);
             HttpRequestMessage post = new HttpRequestMessage(HttpMethod.Post, page);
             post.Headers.Add("X-MicrosoftAjax", "Delta=true");
             post.Content = new FormUrlEncodedContent(new Dictionary<string, string>
@@ -88,19 +86,19 @@ namespace Tests
                 { "__VIEWSTATE", Regex.Match(html, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value },
                 { "__EVENTVALIDATION", Regex.Match(html, "id=\"__EVENTVALIDATION\" value=\"([^\"]*)\"").Groups[1].Value },
             });
-            string delta = site.Http.SendAsync(post).Result.Content.ReadAsStringAsync().Result;
+            string delta = await (await site.Http.SendAsync(post)).Content.ReadAsStringAsync();
             Assert.Matches(@"^\d+\|updatePanel\|UpdatePanel1\|", delta);
             Assert.Contains("value=\"Updated from async postback via update panel\" name=\"txtASPTextBox\"", delta);
         }
 
         [Fact]
-        public void JF000004ServesItsScriptManagerAndTheServiceProxy()
+        public async Task JF000004ServesItsScriptManagerAndTheServiceProxy()
         {
-            string html = site.Http.GetStringAsync("JF000004.aspx").Result;
+            string html = await site.Http.GetStringAsync("JF000004.aspx");
             string script = Regex.Match(html, "src=\"(/ScriptResource.axd[^\"]*)\"").Groups[1].Value.Replace("&amp;", "&");
-            Assert.Contains("Sys.Application", site.Http.GetStringAsync(script).Result);
+            Assert.Contains("Sys.Application", await site.Http.GetStringAsync(script));
             Assert.Contains("<script src=\"wsITunes.asmx/js\"", html);
-            string proxy = site.Http.GetStringAsync("wsITunes.asmx/js").Result;
+            string proxy = await site.Http.GetStringAsync("wsITunes.asmx/js");
             Assert.Contains("wsITunes.registerClass('wsITunes',Sys.Net.WebServiceProxy);", proxy);
             Assert.Contains("GetAllSongs:function", proxy);
         }
