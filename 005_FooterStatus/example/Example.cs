@@ -31,7 +31,7 @@ namespace FooterStatus
             }
             status.Dispose();
             Document.Body.RemoveChild(div);
-            return "<div id=\"" + div.ID + "\">" + div.InnerHTML + "</div>";
+            return "<" + div.TagName + " id=\"" + div.ID + "\">" + div.InnerHTML + "</" + div.TagName + ">";
         }
 
         public static void Main(string[] args)

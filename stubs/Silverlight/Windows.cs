@@ -153,11 +153,6 @@ namespace System.Windows
         {
             return new Duration(timeSpan);
         }
-
-        public override string ToString()
-        {
-            return timeSpan.ToString();
-        }
     }
 
     public class UIElement : DependencyObject
