@@ -134,6 +134,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAddressRelativeToThePageLoads()
+        {
+            string track = Path.GetRelativePath(Path.Combine(Part.Root, "012_MediaPlayer", "src"), new Uri(Track(3)).LocalPath);
+            Assert.EndsWith("returned True\n", Do("call MediaPlayerScripts Callback beginDownload " + track));
+            Assert.Equal(Navigate("downloadingTrackCompleted", "downloadingTrackCompleted"), Do("wait 0"));
+        }
+
+        [Fact]
+        public void ATrackThatFailsToOpenLetsTheNextOneLoad()
+        {
+            Do("call MediaPlayerScripts Callback beginDownload " + new Uri(Path.Combine(Path.GetTempPath(), "MediaPlayerTestsNone.wav")).AbsoluteUri, "wait 0");
+            Assert.EndsWith("returned True\n", Do("call MediaPlayerScripts Callback beginDownload " + Track(3)));
+            Assert.Equal(Navigate("downloadingTrackCompleted", "downloadingTrackCompleted"), Do("wait 0"));
+        }
+
+        [Fact]
         public void TheMiddleButtonTogglesPlayAndPause()
         {
             Load(3);

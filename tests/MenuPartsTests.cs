@@ -177,6 +177,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheDragGoesOnPastTheThumbAndEndsOffTheTrack()
+        {
+            page.Do("down canScrollBarPointer", "move scrollbar_hollow 500 0", "leave canScrollBarPointer", "move scrollbar_hollow 600 0");
+            Assert.Equal("535", page.Show("canScrollBarPointer", "Canvas.Left"));
+
+            page.Do("leave scrollbar_hollow", "move scrollbar_hollow 700 0");
+            Assert.Equal("535", page.Show("canScrollBarPointer", "Canvas.Left"));
+        }
+
+        [Fact]
         public void ClickingAnItemRaisesAsset()
         {
             Assert.Contains("event CategoryScripts.CB_Asset", page.Do("up canStars"));

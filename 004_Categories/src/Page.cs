@@ -57,9 +57,9 @@ namespace Categories
             // holds the mouse capture during a drag. This keeps updates coming while the pointer
             // runs ahead of the thumb.
             canSliderContainer.MouseMove += new MouseEventHandler(canSlider_MouseMove);
-            // Leaving the thumb ends the drag the same way releasing the button does, so a drag
+            // Leaving the track ends the drag the same way releasing the button does, so a drag
             // never stays active after the pointer leaves.
-            canSlider.MouseLeave += new EventHandler(canSlider_MouseLeave);
+            canSliderContainer.MouseLeave += new EventHandler(canSlider_MouseLeave);
 
 
 
@@ -221,7 +221,7 @@ namespace Categories
 
         void canSlider_MouseLeave(object sender, EventArgs e)
         {
-            Canvas cnvGlobe = (Canvas)sender;
+            Rectangle cnvGlobe = (Rectangle)sender;
             mouseDown = false;
             canSliderContainer.ReleaseMouseCapture();
         }

@@ -74,6 +74,9 @@ namespace MediaPlayer
             switch (action)
             {
                 case "beginDownload":
+                    // The address may be relative to the page. It is read before playState is set,
+                    // so one that can't be read leaves the player as it was.
+                    Uri source = new Uri(values, UriKind.RelativeOrAbsolute);
                     _navigateAction = "downloadingTrack";
                     _navigateValue = "downloadingTrack";
                     if (CB_NavigateTo != null)
@@ -81,14 +84,14 @@ namespace MediaPlayer
                     
                     this.isPlaying = false;
                     // playState 1 blocks Callback and the buttons until DownloadProgressChanged
-                    // reaches 100 and sets it to 2.
+                    // reaches 100 and sets it to 2, or MediaFailed sets it back to 0.
                     this.playState = 1;
                     setVolume();
                     this.mpMedia.Stop();
                     // AutoPlay is turned off so the track waits for the middle button instead of
                     // starting as soon as it loads.
                     this.mpMedia.AutoPlay = false;
-                    this.mpMedia.Source = new Uri(values);
+                    this.mpMedia.Source = source;
                     setPlayPanelState(.3);
                     break;
             }
@@ -97,9 +100,9 @@ namespace MediaPlayer
 
         private void setVolume()
         {
-            // Volume is the dot's offset from the start of the line divided by the line length.
-            // For example, a Canvas.Left of 57.125 gives (57.125 - 8.587) / 97.076 = 0.5.
-            double left = ((double)this.volDot.GetValue(Canvas.LeftProperty) - VolumeLeft);
+            // Volume is the dot's offset from the start of the line, never below 0, divided by
+            // the line length. For example, a Canvas.Left of 57.125 gives (57.125 - 8.587) / 97.076 = 0.5.
+            double left = Math.Max(0, (double)this.volDot.GetValue(Canvas.LeftProperty) - VolumeLeft);
             double vol = left / VolumeMax;
 
             this.mpMedia.Volume = vol;
@@ -161,6 +164,7 @@ namespace MediaPlayer
             this.mpMedia.DownloadProgressChanged += new EventHandler(mpMedia_DownloadProgressChanged);
             this.mpMedia.CurrentStateChanged += new EventHandler(mpMedia_CurrentStateChanged);
             this.mpMedia.MediaEnded += new EventHandler(mpMedia_MediaEnded);
+            this.mpMedia.MediaFailed += new EventHandler(mpMedia_MediaFailed);
 
             this.mpMediaBackup.DownloadProgressChanged += new EventHandler(mpMediaBackup_DownloadProgressChanged);
             this.mpMediaBackup.CurrentStateChanged += new EventHandler(mpMediaBackup_CurrentStateChanged);
@@ -233,12 +237,12 @@ namespace MediaPlayer
 
         void canLeft_MouseLeftButtonUp(object sender, MouseEventArgs e)
         {
-            // Same arithmetic as the forward skip, moving back ten seconds. For example, 75.8 s
-            // becomes 65 s.
-            this.mpMedia.Position = TimeSpan.FromSeconds(
+            // Same arithmetic as the forward skip, moving back ten seconds, but not before the
+            // start. For example, 75.8 s becomes 65 s.
+            this.mpMedia.Position = TimeSpan.FromSeconds(Math.Max(0,
                 (this.mpMedia.Position.Minutes * 60) +
                 this.mpMedia.Position.Seconds - 10
-               );
+               ));
         }       
 
         void ctlCircleButton_MouseLeave(object sender, EventArgs e)
@@ -303,6 +307,12 @@ namespace MediaPlayer
             _navigateValue = mpMedia.CurrentState;
             if (CB_NavigateTo != null)
                 this.CB_NavigateTo(this, new EventArgs());
+        }
+
+        void mpMedia_MediaFailed(object sender, EventArgs e)
+        {
+            // A track that can't be opened frees the player for the next beginDownload.
+            playState = 0;
         }
 
         string _navigateAction = null;

@@ -124,6 +124,7 @@ namespace System.Windows.Controls
         public event EventHandler DownloadProgressChanged;
         public event EventHandler CurrentStateChanged;
         public event EventHandler MediaEnded;
+        public event EventHandler MediaFailed;
 
         public Uri Source
         {
@@ -196,7 +197,16 @@ namespace System.Windows.Controls
             {
                 if (opening != run)
                     return;
-                Content = load();
+                try
+                {
+                    Content = load();
+                }
+                catch (Exception)
+                {
+                    State("Closed");
+                    if (MediaFailed != null) MediaFailed(this, EventArgs.Empty);
+                    return;
+                }
                 NaturalDuration = WaveLength(Content.Bytes);
                 DownloadProgress = 1;
                 if (DownloadProgressChanged != null) DownloadProgressChanged(this, EventArgs.Empty);
