@@ -19,6 +19,7 @@ namespace mediaSearch
 		Canvas magnify;
 		TextBlock txtSearch;
 
+		// Each field is null if no element has that name or its type differs.
 		private void InitializeComponent()
 		{
 			outerSearch = FindName("outerSearch") as Rectangle;

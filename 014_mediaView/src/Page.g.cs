@@ -20,6 +20,10 @@ namespace mediaView {
         private System.Windows.Shapes.Rectangle butSel3;
         private System.Windows.Controls.Canvas ico3;
 
+        /// <summary>
+        /// Each lookup yields null if no element has that name or the element is another type, since
+        /// "as" never throws.
+        /// </summary>
         private void InitializeComponent() {
             can1 = this.FindName("can1") as System.Windows.Controls.Canvas;
             but1 = this.FindName("but1") as System.Windows.Shapes.Rectangle;
