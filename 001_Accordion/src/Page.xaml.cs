@@ -52,7 +52,7 @@ namespace Accordion
                 Canvas canDescription = (Canvas)mainCanvas.FindName("canText" + i.ToString());
 
                 // add events
-                canDescription.MouseEnter += new MouseEventHandler(canPanel_MouseLeftButtonDown); ;
+                canDescription.MouseEnter += new MouseEventHandler(canText_MouseEnter);
 
                 // get the child for animation
                 Canvas paneObj = (Canvas)mainCanvas.FindName("canPane" + i.ToString());
@@ -106,8 +106,7 @@ namespace Accordion
                 for (int i = 0; i < this.panes.Count; i++)
                 {
                     // load pane image
-                    int ivar = i + 1;
-                    panes[i].thumbPic.SetSource(this.dlPictures, "Accordian" + ivar.ToString() + ".jpg");
+                    panes[i].thumbPic.SetSource(this.dlPictures, "Accordian" + (i + 1).ToString() + ".jpg");
                 }
 
             }catch(Exception){}
@@ -136,7 +135,7 @@ namespace Accordion
         }
 
         #region LoadPanes
-        private void canPanel_MouseLeftButtonDown(object sender, MouseEventArgs e)
+        private void canText_MouseEnter(object sender, MouseEventArgs e)
         {
             // get the canvas object
             Canvas clickedPanel = (Canvas)sender;
@@ -144,8 +143,7 @@ namespace Accordion
             
             // get the selected panel and check we are not clicking the same one
             int newChosPane = System.Convert.ToInt32(panelObj.Name.Replace("canPane",""));
-            bool Boolvar = newChosPane != currentlyShowingPane;
-            if (Boolvar == true)
+            if (newChosPane != currentlyShowingPane)
             {
 
                 // account for the last panel
