@@ -79,12 +79,12 @@ namespace mediaSearch
 
 		void innerSearch_MouseLeave(object sender, EventArgs e)
 		{
-			innerSearch.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)255, (byte)255, (byte)255));
+			innerSearch.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
 		}
 
 		void innerSearch_MouseEnter(object sender, MouseEventArgs e)
 		{
-			innerSearch.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)240, (byte)240, (byte)170));
+			innerSearch.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 240, 170));
 		}
 
 		private enum Keys
